@@ -29,8 +29,6 @@ namespace DrawMethod_DJZk
 
 
             double vt = 0.01;
-            double va_pole = va;
-            double ha_pole = ha;
 
             double H = 0.5;
             double L0 = L * Math.Cos(ha);
@@ -43,8 +41,8 @@ namespace DrawMethod_DJZk
             double w4 = W2 / 2.0 + k;
             double w5 = w_cm / 2.0 + k;
             double vt_k = w3 - b / L3 * (w3 - w2);
-            double top_height = L0 * Math.Tan(ha_pole);
-            double vt_top_height = L0 * Math.Tan(va_pole) + h - H1;
+            double top_height = L0 * Math.Tan(ha);
+            double vt_top_height = L0 * Math.Tan(va) + h - H1;
 
             double x0 = d["x"];
             double y0 = d["y"];
