@@ -63,8 +63,8 @@ namespace DrawMethod_DJZk
                 };
             ulong Pl11 = CCreateObject.CreatePline(ref points11[0], points11.Length, true);
             ulong Pl21 = CCreateObject.CreatePline(ref points21[0], points21.Length, true);
-            ulong[] templ1 = { Pl11, Pl21 };
-            ulong templ2 = CCreateObject.LoftSolid(ref templ1[0], templ1.Length);
+            ulong[] temp0 = { Pl11, Pl21 };
+            ulong temp1 = CCreateObject.LoftSolid(ref temp0[0], temp0.Length);
             CCreateObject.ObjectDelete(Pl11);
             CCreateObject.ObjectDelete(Pl21);
 
@@ -228,7 +228,7 @@ namespace DrawMethod_DJZk
             ulong temp17 = CCreateObject.LoftSolid(ref temp16[0], temp16.Length);
             CCreateObject.ObjectDelete(Pl19);
             CCreateObject.ObjectDelete(Pl29);
-            ulong[] tempx = { templ2, temp3, temp5, temp7, temp9, temp11, temp13, temp15, temp17 };
+            ulong[] tempx = { temp1, temp3, temp5, temp7, temp9, temp11, temp13, temp15, temp17 };
             var ret = CCreateObject.BoolUnion(ref tempx[0], tempx.Length);
 
             CCreateObject.ObjectTransform_Z(ret, pole_angle);
